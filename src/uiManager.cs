@@ -307,9 +307,8 @@ public class uiManager : MonoBehaviour
         else
         {
             itemRootShow.gameObject.SetActive(true);
-            // The show tween also ends in heid1, which deactivates the bar as soon as it arrives;
-            // show1 is the method that would bring back the look button, and nothing calls it.
-            itemRootShow.DOLocalMove(itemRootShowPos, 0.5f).OnKill(heid1);
+            // The show tween ends in show1, which brings back the look button for a selected item.
+            itemRootShow.DOLocalMove(itemRootShowPos, 0.5f).OnKill(show1);
         }
     }
     void heid1()
@@ -651,13 +650,12 @@ public class uiManager : MonoBehaviour
                 tr.Find("Image_jihuo").gameObject.SetActive(false);
                 gameSceneManager.instance.onSelectItem(null);
                 lookBtn.gameObject.SetActive(false);
+                return;
             }
             else
             {
             }
         }
-        // This runs even after an empty slot clears the selection, so the empty slot is then
-        // passed on as the selected object and the look button shows again.
         gameSceneManager.instance.onSelectItem(tr.gameObject);
         lookBtn.gameObject.SetActive(true);
         ShowText.instance.showText(tr.name);
