@@ -16,7 +16,7 @@ public static class Program
         while ((line = Console.ReadLine()) != null)
         {
             line = line.Trim();
-            if (line.Length == 0 || line.StartsWith("#"))
+            if (line.Length == 0)
             {
                 continue;
             }
