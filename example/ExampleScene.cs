@@ -247,7 +247,8 @@ public static class ExampleScene
             }
         }
         return "bag: [" + string.Join(", ", uiManager.instance.itemListName.ToArray()) + "]  selected: " + (selected ? selected.name : "none")
-            + "  panels: [" + string.Join(", ", panels) + "]  open: [" + string.Join(", ", open) + "]";
+            + "  panels: [" + string.Join(", ", panels) + "]  open: [" + string.Join(", ", open) + "]  tips: " + uiManager.instance.showTipsCount.text
+            + "  pages: " + uiManager.instance.showBuyPageCountText.text + "  scene: " + Application.loadedLevelName;
     }
 
     static IEnumerable<Transform> Children(Transform parent)
