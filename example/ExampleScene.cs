@@ -63,12 +63,14 @@ public static class ExampleScene
         {
             Prefab(path);
         }
-        Prefab("help/helpPanel").AddComponent<Text>();
-        Prefab("help/helpPanel").AddComponent<helpPanel>();
+        GameObject help = Prefab("help/helpPanel");
+        help.AddComponent<Text>();
+        help.AddComponent<helpPanel>();
         foreach (string path in new[] { "common/itemName", "Event_zhi" })
         {
-            Prefab(path).AddComponent<Text>();
-            Prefab(path).AddComponent<EventItemShow>();
+            GameObject label = Prefab(path);
+            label.AddComponent<Text>();
+            label.AddComponent<EventItemShow>();
         }
         Transform message = Prefab("Prefabs/public/messagePanel").transform;
         AddText(message, "title");
@@ -84,15 +86,11 @@ public static class ExampleScene
         }
     }
 
-    // The prefab at path, made blank on first use.
+    // A blank prefab registered at path.
     static GameObject Prefab(string path)
     {
-        GameObject prefab = Resources.Load(path) as GameObject;
-        if (prefab == null)
-        {
-            prefab = new GameObject(path.Substring(path.LastIndexOf('/') + 1));
-            Host.Register(path, prefab);
-        }
+        GameObject prefab = new GameObject(path.Substring(path.LastIndexOf('/') + 1));
+        Host.Register(path, prefab);
         return prefab;
     }
 
