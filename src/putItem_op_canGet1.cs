@@ -231,8 +231,9 @@ public class putItem_op_canGet1 : baseGuizi
         }
 
         GameObject go = gameSceneManager.instance.GetSelectOBJ();
-        // This is a substring match against the whole useItems string, not a per-slot check.
-        if (go != null && useItems.Contains(go.name))
+        // This is a substring match against the whole useItems string, not a per-slot check; the
+        // slot only has to hold a child of that name.
+        if (go != null && useItems.Contains(go.name) && itemRoot.Find(itemRootIndex + "/" + go.name) != null)
         {
 
 

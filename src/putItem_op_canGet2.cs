@@ -224,8 +224,8 @@ public class putItem_op_canGet2 : baseGuizi
         }
 
         GameObject go = gameSceneManager.instance.GetSelectOBJ();
-        // Substring test against the whole useItems string.
-        if (go != null && useItems.Contains(go.name))
+        // Substring test against the whole useItems string; the slot must hold a child of that name.
+        if (go != null && useItems.Contains(go.name) && itemRoot.Find(itemRootIndex + "/" + go.name) != null)
         {
 
 

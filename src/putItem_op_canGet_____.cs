@@ -129,8 +129,8 @@ public class putItem_op_canGet_反复操作 : baseGuizi
 
         GameObject go = gameSceneManager.instance.GetSelectOBJ();
         // Contains is a substring test on the whole target string, so any item whose name appears
-        // anywhere in useItems can be placed.
-        if (go != null && useItems.Contains(go.name))
+        // anywhere in useItems can be placed, in a slot that holds a child of that name.
+        if (go != null && useItems.Contains(go.name) && itemRoot.Find(itemRootIndex + "/" + go.name) != null)
         {
             if (!GetCanOp())
             {

@@ -64,6 +64,10 @@ public class PuzzleTests : SceneTest
         Tap("puzzle1/btn/1");
         Assert.Equal(1, refusals);
         Assert.False(Active("puzzle1/itemRoot/1"));
+        // An item named in useItems that the slot holds no child for is a wrong item too.
+        Find("puzzle3").GetComponent<putItem_op_canGet_反复操作>().useItems = "g1_钥匙,g1录音笔关";
+        Tap("puzzle3/btn/1");
+        Assert.False(Active("puzzle3/itemRoot/1"));
         Assert.Equal(new object[] { "g1录音笔关", "g1_钥匙" }, BagItems());
     }
 
