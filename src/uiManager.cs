@@ -8,7 +8,7 @@ using UnityEngine.UI;
 
 public class uiManager : MonoBehaviour
 {
-    private ArrayList DontDestoryInventoryItems = new ArrayList();//（1）储存背包中的数据
+    private ArrayList DontDestoryInventoryItems = new ArrayList();//储存背包中的数据
     public static uiManager instance = null;
     Transform btn_help;
     Transform btn_home;
@@ -422,10 +422,10 @@ public class uiManager : MonoBehaviour
     /// <summary>
     /// 添加背包物品
     /// </summary>
-    /// /// <param name="itemName"></param>
+    /// <param name="itemName"></param>
     /// <returns></returns>
     public void initAddItem(string itemName)
-    {//（7）背包加物品
+    {//背包加物品
         itemCount++;
         itemListName.Add(itemName);
         Transform tr;
@@ -485,7 +485,7 @@ public class uiManager : MonoBehaviour
     /// <param name="itemName"></param>
     /// <returns></returns>
     public void addItem(string itemName)
-    {//（7）背包加物品
+    {//背包加物品
         initAddItem(itemName);
     }
     /// <summary>
@@ -494,7 +494,7 @@ public class uiManager : MonoBehaviour
     /// <param name="itemName"></param>
     /// <returns></returns>
     public void deleItem(string itemName)
-    {//（8）删除背包物品
+    {//删除背包物品
         if (!itemListName.Contains(itemName))
         {
             print("没有该道具--" + itemName);
@@ -595,9 +595,9 @@ public class uiManager : MonoBehaviour
         g.SetActive(true);
     }
     /// <summary>
-    /// （1.）做到本地显示已有的物品信息//
+    /// 做到本地显示已有的物品信息
     /// </summary>
-    public void initItemRoot(int item_count)//（1）unity读取数据库到物品列表
+    public void initItemRoot(int item_count)//unity读取数据库到物品列表
     {
         // Destroy is delayed until the end of the frame, so the new clones are added while the old
         // children still count toward childCount.
