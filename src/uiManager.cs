@@ -244,7 +244,6 @@ public class uiManager : MonoBehaviour
     public void upDataTipsShow()
     {
         showTipsCount.text = string.Empty + GameManager.GetInstance().getTipsCount();
-        return;
     }
     public void upDatabuyPageShow()
     {
@@ -616,8 +615,7 @@ public class uiManager : MonoBehaviour
         }
         for (int i = 0; i < item_count; i++)
         {
-            Transform tr;
-            tr = GameObject.Instantiate(itemClone);
+            Transform tr = GameObject.Instantiate(itemClone);
             tr.SetParent(itemRoot, false);
             tr.gameObject.SetActive(true);
         }
@@ -626,8 +624,7 @@ public class uiManager : MonoBehaviour
     }
     public void clearSeleObj(GameObject go)
     {
-        int a = itemRoot.childCount;
-        for (int i = 0; i < a; i++)
+        for (int i = 0; i < itemRoot.childCount; i++)
         {
             itemRoot.GetChild(i).Find("Image_jihuo").gameObject.SetActive(false);
         }
@@ -635,8 +632,7 @@ public class uiManager : MonoBehaviour
     public void selectItem(Transform tr)
     {
         audioManager.GetInstance().PlaySoundEffect("music/lookItem");
-        int a = itemRoot.childCount;
-        for (int i = 0; i < a; i++)
+        for (int i = 0; i < itemRoot.childCount; i++)
         {
             itemRoot.GetChild(i).Find("Image_jihuo").gameObject.SetActive(false);
         }
@@ -651,9 +647,6 @@ public class uiManager : MonoBehaviour
                 gameSceneManager.instance.onSelectItem(null);
                 lookBtn.gameObject.SetActive(false);
                 return;
-            }
-            else
-            {
             }
         }
         gameSceneManager.instance.onSelectItem(tr.gameObject);
@@ -743,7 +736,7 @@ public class uiManager : MonoBehaviour
             go.SendMessage("show");
             return;
         }
-        go = PanelManager.GetInstance().Load(string.Empty, "Event_zhi") as GameObject;
+        go = PanelManager.GetInstance().Load(string.Empty, "Event_zhi");
         allShowObj["Event_zhi"] = go;
         go.SendMessage("show");
     }
