@@ -184,7 +184,7 @@ public class putItem_op_canGet1 : baseGuizi
         }
     }
 
-    Transform GetItemName(Transform tr)
+    Transform GetSlotItem(Transform tr)
     {
         for (int i = 0; i < tr.childCount; i++)
         {
@@ -215,7 +215,7 @@ public class putItem_op_canGet1 : baseGuizi
         if (tr.gameObject.activeSelf)//如果已经有道具的话就是拾取道具
         {
 
-            Transform tr1 = GetItemName(tr);
+            Transform tr1 = GetSlotItem(tr);
             if (tr1 == null)
             {
                 print("拾取道具为空！！！");
@@ -328,11 +328,11 @@ public class putItem_op_canGet1 : baseGuizi
                 
                 if (codeStr == string.Empty)
                 {
-                    codeStr = GetItemName(itemRoot.GetChild(i)).name;
+                    codeStr = GetSlotItem(itemRoot.GetChild(i)).name;
                 }
                 else
                 {
-                    codeStr = codeStr + "," + GetItemName(itemRoot.GetChild(i)).name;
+                    codeStr = codeStr + "," + GetSlotItem(itemRoot.GetChild(i)).name;
                 }
             }
         }
